@@ -1,12 +1,12 @@
 using System;
 using System.Reflection;
 
-using vs.com.dalbero.easbg.telrerel.dci.ped.impl;
-using vs.com.dalbero.easbg.telrerel.dci.ped.itf;
-using vs.com.dalbero.easbg.telrerel.dci.util;
-using vs.com.dalbero.easbg.telrerel.dci.dccp;
-using vs.com.dalbero.easbg.telrerel.dci.wse;
-using vs.com.dalbero.easbg.telrerel.dci.wse.itf;
+using vs.com.dalbero.evdalor.telrerel.dci.ped.impl;
+using vs.com.dalbero.evdalor.telrerel.dci.ped.itf;
+using vs.com.dalbero.evdalor.telrerel.dci.util;
+using vs.com.dalbero.evdalor.telrerel.dci.dccp;
+using vs.com.dalbero.evdalor.telrerel.dci.wse;
+using vs.com.dalbero.evdalor.telrerel.dci.wse.itf;
 
 using System.Runtime.InteropServices;
 using System.Threading;

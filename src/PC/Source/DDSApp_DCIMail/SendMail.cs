@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.Data.OleDb;
-using p21.bean;
 using System.Data.OracleClient;
 
 namespace vs.com.dalbero.quabenex.telrerel.dci.mail

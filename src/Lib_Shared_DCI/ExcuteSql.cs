@@ -1,0 +1,9 @@
+namespace Lib_Shared_DCI
+{
+    public class ExcuteSql
+    {
+        public void excuteSql(string sql)
+        {
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using vs.com.dalbero.evdalor.telrerel.dci.ped.impl;
+using vs.com.dalbero.evdalor.telrerel.dci.ped.itf;
+
+namespace vs.com.dalbero.quabenex.telrerel.dci.mail
+{
+    /// <summary>
+    /// 郵件程序的共用資料: 登入的工號, 設定檔目錄, 主窗體, 數據庫連接與日志
+    /// </summary>
+    public static class MailMemoryStone
+    {
+        public static string emp_id = string.Empty;
+        public static string EffectiveUID = string.Empty;
+        public static string ConfigPath = string.Empty;
+        public static string ConnectionString = string.Empty;
+        public static Form1 form1 = null;
+        public static Action<int, string> logger = null;
+
+        /// <summary>
+        /// 取得數據庫連接 (sDBName 為 null 時是設定的數據庫)
+        /// </summary>
+        public static IDCIDBAccess getConnection(string sDBName = null)
+        {
+            return new DCIDBAccess(ConnectionString);
+        }
+
+        public static void log(int level, string msg)
+        {
+            if (logger != null) logger(level, msg);
+        }
+    }
+}
