@@ -19,6 +19,7 @@ namespace DCIMail.Tests
         public static string Port { get { return Environment.GetEnvironmentVariable("DCIMAIL_DB_PORT") ?? "3307"; } }
         public static string ConnStr { get { return "Server=127.0.0.1;Port=" + Port + ";User ID=dcimail;Password=dcimail;Database=mes1;CharacterSet=utf8mb4"; } }
         public static readonly List<string> Log = new List<string>();
+        public static DCIConfiguration Config;
 
         static string findRoot([CallerFilePath] string self = "")
         {
@@ -34,9 +35,10 @@ namespace DCIMail.Tests
             foreach (string f in Directory.GetFiles(Path.Combine(Root, "src", "config")))
                 File.Copy(f, Path.Combine(config, Path.GetFileName(f)));
             Log.Clear();
-            Form1.init(new DCIConfiguration(new Dictionary<string, string> {
-                { "ConnectionString", ConnStr }, { "EmpNo", empNo }, { "ConfigPath", config } }),
-                (level, msg) => Log.Add(msg));
+            MailMemoryStone.form1 = null;
+            Config = new DCIConfiguration(new Dictionary<string, string> {
+                { "ConnectionString", ConnStr }, { "EmpNo", empNo }, { "ConfigPath", config } });
+            Form1.init(Config, (level, msg) => Log.Add(msg));
         }
 
         public static int Exec(string sql)
@@ -79,8 +81,8 @@ namespace DCIMail.Tests
         /// <summary>Calls a control's private event handler, as a click does.</summary>
         public static void Click(object control, string handler)
         {
-            control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                .Invoke(control, new object[] { null, EventArgs.Empty });
+            MethodInfo m = control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            m.Invoke(control, new object[] { null, m.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
         }
 
         public static T Field<T>(object o, string name)
@@ -107,7 +109,10 @@ namespace DCIMail.Tests
                     if (!f.Modal) continue;
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     Texts.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                    f.DialogResult = Answer;
+                    if (text == null && f.AcceptButton != null && (Answer == DialogResult.OK || Answer == DialogResult.Yes))
+                        f.AcceptButton.PerformClick();
+                    else
+                        f.DialogResult = Answer;
                 }
             };
             m_timer.Start();

@@ -5,6 +5,10 @@ using System.Data;
 using System.Data.OracleClient;
 using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using vs.com.dalbero.evdalor.telrerel.dci.dccp;
 using vs.com.dalbero.evdalor.telrerel.dci.ped.itf;
@@ -33,6 +37,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         private LinkLabel l_agent;
         private LinkLabel l_adduser;
         private List<TabPage> m_openPages = new List<TabPage>();
+        private UdpClient m_udpNotice;
 
         public Form1()
         {
@@ -194,6 +199,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             this.m_tabControl.SelectedIndex = 0;
             this.m_tabControl.Size = new System.Drawing.Size(860, 661);
             this.m_tabControl.TabIndex = 0;
+            this.m_tabControl.ControlRemoved += new System.Windows.Forms.ControlEventHandler(this.m_tabControl_ControlRemoved);
             // 
             // tpInbox
             // 
@@ -257,6 +263,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "DCI 郵件";
             this.Load += new System.EventHandler(this.Form1_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.Form1_FormClosed);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
@@ -269,6 +276,64 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         private void Form1_Load(object sender, EventArgs e)
         {
             refresh_mail_list();
+            try
+            {
+                m_udpNotice = new UdpClient(int.Parse(vs.Properties.Resources.sNotificationPort));
+                Thread thdNotice = new Thread(receiveNotice);
+                thdNotice.IsBackground = true;
+                thdNotice.Start();
+            }
+            catch (SocketException ex)
+            {
+                MailMemoryStone.log(3, "Form1: 通知端口不可用: " + ex.Message);
+            }
+        }
+
+        private void Form1_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if (m_udpNotice != null) m_udpNotice.Close();
+        }
+
+        /// <summary>
+        /// 接收郵件與會話通知 (mes1.msg_send 發出的 UDP 報文)
+        /// </summary>
+        private void receiveNotice()
+        {
+            IPEndPoint remote = new IPEndPoint(IPAddress.Any, 0);
+            try
+            {
+                while (true)
+                {
+                    string sMsg = Encoding.Default.GetString(m_udpNotice.Receive(ref remote));
+                    this.BeginInvoke(new Action<string>(onNotice), sMsg);
+                }
+            }
+            catch (Exception)
+            {
+                // 窗體關閉時端口已關閉
+            }
+        }
+
+        /// <summary>
+        /// 處理一條通知: "mail..." 刷新收件箱; "chat...@服務器地址#邀請人" 打開會話邀請
+        /// </summary>
+        public void onNotice(string sMsg)
+        {
+            if (sMsg.StartsWith("mail"))
+            {
+                refresh_mail_list();
+            }
+            else if (sMsg.StartsWith("chat"))
+            {
+                int iAt = sMsg.IndexOf('@');
+                int iSharp = sMsg.IndexOf('#', iAt + 1);
+                if (iAt < 0 || iSharp < 0) return;
+                formNotice notice = new formNotice();
+                notice.userID = MailMemoryStone.emp_id;
+                notice.serverip = sMsg.Substring(iAt + 1, iSharp - iAt - 1);
+                notice.label1.Text = sMsg.Substring(iSharp + 1) + " 邀請您會話";
+                notice.Show();
+            }
         }
 
         /// <summary>
@@ -344,6 +409,12 @@ ORDER BY a.RECEIVER_TIME DESC
         public void detrackTabPage(TabPage page)
         {
             m_openPages.Remove(page);
+        }
+
+        private void m_tabControl_ControlRemoved(object sender, ControlEventArgs e)
+        {
+            // 關閉含焦點的頁面時先移開焦點 (Mono 的 TabControl 否則會選到已移除的頁面)
+            if (e.Control.ContainsFocus) l_inbox.Focus();
         }
 
         private void addPage(TabPage page)
