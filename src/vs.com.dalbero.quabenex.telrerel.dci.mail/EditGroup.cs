@@ -759,7 +759,7 @@ select depart_unicode,depart_name,pre_depart_unicode,depart_layer,depart_sort fr
         {
             sr = new StreamReader(MailMemoryStone.ConfigPath + "DCIMail.ini", Encoding.Default);
             string aa = sr.ReadToEnd();
-            if (aa != "" && aa != "\r\n")
+            if (aa.Trim() != "")
             {
                 depart = BT(aa, '[', ']');
                 emp = BT(aa, '=', '[');
