@@ -108,6 +108,7 @@ namespace DCIMail.Tests
                 string name = files.Items[0].SubItems[1].Text;
                 byte[] body = (byte[])TestEnv.Scalar("SELECT FILE_BODY FROM mes4.r_mail_file_body WHERE MAIL_UNICODE='" + id + "' AND FILE_NAME='" + name + "'");
                 files.Items[0].Selected = true;
+                TestEnv.Field<SaveFileDialog>(page.RM, "m_saveFileDialog").InitialDirectory = TempDir();
                 using (var d = new DialogCloser())
                 {
                     TestEnv.Click(page.RM, "m_file_list_DoubleClick");
@@ -176,10 +177,13 @@ namespace DCIMail.Tests
             {
                 Form1 form = Window();
                 ReadPage page = Open(form, MailWithAttachment());
+                string desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                Directory.CreateDirectory(desktop);
+                File.Delete(Path.Combine(desktop, "Quarterly report.rtf"));
                 using (var d = new DialogCloser())
                     TestEnv.Click(page.RM, "xpButton3_Click");
                 string file = TestEnv.Field<SaveFileDialog>(page.RM, "saveFileDialog1").FileName;
-                Assert.EndsWith("Quarterly report.rtf", file);
+                Assert.Equal(Path.Combine(desktop, "Quarterly report.rtf"), file);
                 Assert.StartsWith(@"{\rtf", File.ReadAllText(file));
                 form.Close();
             });

@@ -116,6 +116,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         private void formNotice_Load(object sender, EventArgs e)
         {            
             thread = new Thread(new ThreadStart(ColorChange));
+            thread.IsBackground = true;
             thread.Start();
         }
 

@@ -249,7 +249,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 				//判斷此用戶名是否存在
 				string query = "select 1 " +
 					" from MES1.C_EMP " +
-					" where EMP_ID = :EMP_ID or EMP_NAME = :EMP_NAME";
+					" where EMP_NO = :EMP_ID or EMP_NAME = :EMP_NAME";
 
 				comm.CommandType = CommandType.Text;
 				comm.CommandText = query;
@@ -273,7 +273,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 				string ip_add = soc.ToString().Trim();       
 
 				//新增代碼
-				query ="insert into MES1.C_EMP(EMP_ID,EMP_NAME,EMP_PWD,EMP_IP) values (:EMP_ID,:EMP_NAME,:EMP_PWD,:EMP_IP)";
+				query ="insert into MES1.C_EMP(EMP_NO,EMP_NAME,EMP_PWD,EMP_IP) values (:EMP_ID,:EMP_NAME,:EMP_PWD,:EMP_IP)";
 				string query1 ="insert into MES1.C_EMP_DETAIL(EMP_NO) values (:EMP_NO)";
 
 				comm.CommandText = query;

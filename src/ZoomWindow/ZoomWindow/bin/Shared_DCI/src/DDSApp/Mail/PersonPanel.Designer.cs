@@ -202,6 +202,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             this.listViewtodolist.TabIndex = 0;
             this.listViewtodolist.UseCompatibleStateImageBehavior = false;
             this.listViewtodolist.View = System.Windows.Forms.View.Details;
+            this.listViewtodolist.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(this.listViewtodolist_ColumnClick);
             // 
             // ctime
             // 
