@@ -258,6 +258,7 @@ namespace DCIMail.Tests
                 Assert.Equal("attached", System.Text.Encoding.UTF8.GetString((byte[])TestEnv.Scalar("SELECT FILE_BODY FROM mes4.r_mail_file_body WHERE MAIL_UNICODE='" + id + "' AND FILE_NAME='note.txt'")));
                 Assert.Equal("Bob,Carol", TestEnv.Scalar("SELECT RECEIVER_EMP_NAME FROM mes4.r_send_info WHERE MAIL_UNICODE='" + id + "'"));
                 Assert.Equal(1L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_send_file_body WHERE MAIL_UNICODE='" + id + "'")));
+                Assert.Equal(new[] { "E002", "E003" }, TestEnv.Query("SELECT EMP_NO FROM mes1.r_msg_send WHERE MSG='mail" + id + "@#E001' ORDER BY 1").Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
                 Assert.DoesNotContain(page, form.m_tabControl.TabPages.Cast<TabPage>());
                 form.Close();
             });
