@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using vs.com.dalbero.evdalor.telrerel.dci.ped.impl;
 using vs.com.dalbero.quabenex.telrerel.dci.mail;
@@ -47,7 +46,7 @@ namespace DCIMail.Tests
                 }
                 TestEnv.Field<ComboBox>(setup, "cboBelongType").SelectedIndex = 1;
                 var picks = new Queue<string>(new[] { "Shipping", "Reviewer", "Bob" });
-                using (Drive<MultiSelect>(ms => Pick(ms, picks.Dequeue())))
+                using (new DialogCloser(DialogResult.OK, f => Pick((MultiSelect)f, picks.Dequeue())))
                 {
                     TestEnv.Click(setup, "btnBelong_Click");
                     TestEnv.Click(setup, "btnRole_Click");
@@ -106,8 +105,8 @@ namespace DCIMail.Tests
             TestEnv.Ui(() =>
             {
                 TestEnv.Reset();
-                using (Drive<adduser>(dlg => Fill(dlg, "王新人", "E900", "pw", "pw")))
-                    Link(new Form1(), "l_adduser_LinkClicked");
+                using (new DialogCloser(DialogResult.OK, f => Fill((adduser)f, "王新人", "E900", "pw", "pw")))
+                    TestEnv.Click(new Form1(), "l_adduser_LinkClicked");
                 Assert.Equal("王新人", TestEnv.Scalar("select emp_name from mes1.c_emp where emp_no='E900'"));
                 Assert.Equal(1, Convert.ToInt32(TestEnv.Scalar("select count(*) from mes1.c_emp_detail where emp_no='E900'")));
 
@@ -116,7 +115,7 @@ namespace DCIMail.Tests
                 Form1 main = new Form1();
                 main.Show();
                 Assert.Empty(main.m_mail_list.Items);
-                Link(main, "l_newmail_LinkClicked");
+                TestEnv.Click(main, "l_newmail_LinkClicked");
                 NewPage page = (NewPage)main.m_tabControl.SelectedTab;
                 page.m_target.Text = "Alice";
                 page.m_subject.Text = "hello";
@@ -169,14 +168,8 @@ namespace DCIMail.Tests
         // Clicks Form1's 代理人設置 link; returns the window it opened.
         static AgentMain OpenAgentMain()
         {
-            Link(new Form1(), "l_agent_LinkClicked");
-            return Application.OpenForms.Cast().OfType<AgentMain>().Last();
-        }
-
-        static void Link(Form1 f, string handler)
-        {
-            typeof(Form1).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(f, new object[] { null, new LinkLabelLinkClickedEventArgs(null) });
+            TestEnv.Click(new Form1(), "l_agent_LinkClicked");
+            return Application.OpenForms.Cast<Form>().OfType<AgentMain>().Last();
         }
 
         // Fills adduser's fields and clicks 新增.
@@ -205,25 +198,6 @@ namespace DCIMail.Tests
             TestEnv.Click(ms, "btnOK_Click");
             ms.Close();
             return ms.strRetureValue;
-        }
-
-        // Runs `act` once on each modal T opened on this thread; any other dialog cancels all open dialogs.
-        static IDisposable Drive<T>(Action<T> act) where T : Form
-        {
-            var seen = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += delegate
-            {
-                var modal = Application.OpenForms.Cast().Where(f => f.Modal).ToList();
-                foreach (Form f in modal)
-                    if (seen.Add(f))
-                    {
-                        if (f is T) f.BeginInvoke(new Action(() => act((T)f)));
-                        else modal.ForEach(m => m.DialogResult = DialogResult.Cancel);
-                    }
-            };
-            timer.Start();
-            return timer;
         }
     }
 }

@@ -247,8 +247,7 @@ namespace DCIMail.Tests
                 page.m_subject.Text = "hello";
                 page.rich_memo.Text = "body text";
                 var drop = new DataObject(DataFormats.FileDrop, new[] { file });
-                typeof(NewMail).GetMethod("m_file_list_DragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(Mail(page), new object[] { null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                TestEnv.Click(Mail(page), "m_file_list_DragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                 using (var d = new DialogCloser())
                     TestEnv.Click(Mail(page), "m_send_Click");
                 string id = Mail(page).eMailId;
@@ -312,8 +311,7 @@ namespace DCIMail.Tests
                 var files = new[] { "a.txt", "b.txt", "c.txt" }.Select(n => Path.Combine(dir, n)).ToArray();
                 foreach (string f in files) File.WriteAllText(f, f);
                 var drop = new DataObject(DataFormats.FileDrop, files);
-                typeof(NewMail).GetMethod("rich_memo_DragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(mail, new object[] { page.rich_memo, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                TestEnv.Click(mail, "rich_memo_DragDrop", page.rich_memo, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
                 Assert.Equal(3, page.m_file_list.Items.Count);
                 page.m_file_list.Items[0].Selected = true;
                 using (var d = new DialogCloser())
@@ -337,13 +335,12 @@ namespace DCIMail.Tests
                 ListView list = page.SM.m_send_list;
                 Assert.Equal(Convert.ToInt32(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_send_info WHERE SENDER_EMP_NO='E001' AND SEND_FLAG=0")), list.Items.Count);
 
-                var sort = typeof(SendMail).GetMethod("m_send_list_ColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                sort.Invoke(page.SM, new object[] { list, new ColumnClickEventArgs(4) });
+                TestEnv.Click(page.SM, "m_send_list_ColumnClick", list, new ColumnClickEventArgs(4));
                 Assert.Equal("主旨△", list.Columns[4].Text);
                 Assert.Equal(" ORDER BY MAIL_SUBJECT", page.SM.orderby);
-                sort.Invoke(page.SM, new object[] { list, new ColumnClickEventArgs(1) });
+                TestEnv.Click(page.SM, "m_send_list_ColumnClick", list, new ColumnClickEventArgs(1));
                 Assert.Equal("主旨", list.Columns[4].Text);
-                sort.Invoke(page.SM, new object[] { list, new ColumnClickEventArgs(1) });
+                TestEnv.Click(page.SM, "m_send_list_ColumnClick", list, new ColumnClickEventArgs(1));
                 Assert.Equal(page.SM.orderdef, page.SM.orderby);
 
                 TestEnv.Field<CheckBox>(page.SM, "cbAll").Checked = true;

@@ -118,7 +118,7 @@ namespace DCIMail.Tests
                 formNotice notice = Notice();
                 TestEnv.Click(notice, "button2_Click");
                 Assert.True(notice.IsDisposed);
-                Assert.DoesNotContain(notice, Application.OpenForms.Cast());
+                Assert.DoesNotContain(notice, Application.OpenForms.Cast<Form>());
                 Assert.Empty(Application.OpenForms.OfType<SocketClient.Form1>());
             });
         }

@@ -35,7 +35,7 @@ namespace DCIMail.Tests
                 MailMemoryStone.form1 = form;
                 form.Show();
                 Application.DoEvents();
-                typeof(Form1).GetMethod("lklbperson_LinkClicked", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form.lklbperson, null });
+                TestEnv.Click(form, "lklbperson_LinkClicked");
                 Application.DoEvents();
                 try { body(TestEnv.Field<PersonPanel>(form.m_tabControl.SelectedTab, "PP")); }
                 finally { form.Close(); }

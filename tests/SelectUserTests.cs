@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using vs.com.dalbero.quabenex.telrerel.dci.mail;
@@ -27,7 +26,7 @@ namespace DCIMail.Tests
         {
             var picker = new selectuser();
             picker.Show();
-            using (var modal = new Modal(step))
+            using (var modal = new DialogCloser(DialogResult.OK, step))
             {
                 Click(picker, "btnEdit_Click");
                 texts.AddRange(modal.Texts);
@@ -49,7 +48,7 @@ namespace DCIMail.Tests
                 page.m_target.Text = "Dave";
                 NewMail mail = F<NewMail>(page, "NM");
                 string[] chosen = null;
-                using (new Modal(p =>
+                using (new DialogCloser(DialogResult.OK, p =>
                 {
                     ListBox sel = ((selectuser)p).m_sel_list;
                     sel.SelectedItem = "Dave";
@@ -181,31 +180,5 @@ namespace DCIMail.Tests
             Assert.Equal(new[] { "請添加群組名稱和成員!", "該群組名已存在!", "請選擇要修改的群組!", "請添加小組成員!", "請選擇要刪除的群組!" }, texts);
             Assert.Equal(before, File.ReadAllText(Ini));
         }
-    }
-
-    /// <summary>Runs the step on the first modal window that opens (not a message box); answers message boxes with OK and keeps their texts.</summary>
-    sealed class Modal : IDisposable
-    {
-        public readonly List<string> Texts = new List<string>();
-        private readonly List<Form> m_seen = new List<Form>();
-        private readonly Timer m_timer = new Timer { Interval = 50 };
-
-        public Modal(Action<Form> step)
-        {
-            m_timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast().ToList())
-                {
-                    if (!f.Modal || m_seen.Contains(f)) continue;
-                    m_seen.Add(f);
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    if (text != null) { Texts.Add((string)text.GetValue(f)); f.DialogResult = DialogResult.OK; }
-                    else if (step != null) { f.BeginInvoke(step, f); step = null; }
-                }
-            };
-            m_timer.Start();
-        }
-
-        public void Dispose() { m_timer.Dispose(); }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -64,7 +65,8 @@ namespace DCIMail.Tests
 
         public static object Scalar(string sql)
         {
-            return Query(sql).Rows.Count == 0 ? null : Query(sql).Rows[0][0];
+            DataTable dt = Query(sql);
+            return dt.Rows.Count == 0 ? null : dt.Rows[0][0];
         }
 
         /// <summary>Runs a test body on its own STA thread, as the program's window thread runs.</summary>
@@ -78,11 +80,11 @@ namespace DCIMail.Tests
             if (error != null) throw new Exception("UI thread: " + error.Message, error);
         }
 
-        /// <summary>Calls a control's private event handler, as a click does.</summary>
-        public static void Click(object control, string handler)
+        /// <summary>Calls a control's private event handler, as a click (or the given event) does.</summary>
+        public static void Click(object control, string handler, object sender = null, EventArgs e = null)
         {
             MethodInfo m = control.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            m.Invoke(control, new object[] { null, m.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null });
+            m.Invoke(control, new object[] { sender, e ?? (m.GetParameters()[1].ParameterType == typeof(EventArgs) ? EventArgs.Empty : null) });
         }
 
         public static T Field<T>(object o, string name)
@@ -91,23 +93,32 @@ namespace DCIMail.Tests
         }
     }
 
-    /// <summary>Answers every modal dialog (MessageBox, ShowDialog) opened on this thread, and keeps their texts.</summary>
+    /// <summary>
+    /// Answers every modal dialog (MessageBox, ShowDialog) opened on this thread, and keeps their texts.
+    /// With a step, each modal window that is not a message box gets the step run on it once instead.
+    /// </summary>
     public sealed class DialogCloser : IDisposable
     {
         public readonly List<string> Texts = new List<string>();
         public DialogResult Answer;
+        private readonly HashSet<Form> m_stepped = new HashSet<Form>();
         private readonly System.Windows.Forms.Timer m_timer = new System.Windows.Forms.Timer();
 
-        public DialogCloser(DialogResult answer = DialogResult.OK)
+        public DialogCloser(DialogResult answer = DialogResult.OK, Action<Form> step = null)
         {
             Answer = answer;
             m_timer.Interval = 50;
             m_timer.Tick += delegate
             {
-                foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+                foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
                 {
                     if (!f.Modal) continue;
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    if (text == null && step != null)
+                    {
+                        if (m_stepped.Add(f)) f.BeginInvoke(step, f);
+                        continue;
+                    }
                     Texts.Add(text != null ? (string)text.GetValue(f) : f.Text);
                     if (text == null && f.AcceptButton != null && (Answer == DialogResult.OK || Answer == DialogResult.Yes))
                         f.AcceptButton.PerformClick();
@@ -122,14 +133,6 @@ namespace DCIMail.Tests
         {
             m_timer.Stop();
             m_timer.Dispose();
-        }
-    }
-
-    static class FormsExt
-    {
-        public static IEnumerable<Form> Cast(this FormCollection forms)
-        {
-            foreach (Form f in forms) yield return f;
         }
     }
 }
