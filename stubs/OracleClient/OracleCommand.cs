@@ -104,8 +104,9 @@ namespace System.Data.OracleClient
                     int start = i + 1, end = start;
                     while (end < sql.Length && (char.IsLetterOrDigit(sql[end]) || sql[end] == '_')) end++;
                     string name = sql.Substring(start, end - start);
-                    if (!names.Exists(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase))) names.Add(name);
-                    sb.Append('@').Append(names.Find(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)));
+                    string known = names.Find(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
+                    if (known == null) names.Add(known = name);
+                    sb.Append('@').Append(known);
                     i = end;
                 }
                 else

@@ -36,8 +36,7 @@ namespace vs.com.dalbero.evdalor.telrerel.dci.ped.impl
         public DataSet executeQuery(string sSql, OracleParameter[] oParams)
         {
             DataSet ds = new DataSet();
-            DataTable dt = ds.Tables.Add();
-            run(sSql, oParams, cmd => { OracleDataAdapter adp = new OracleDataAdapter(); adp.SelectCommand = cmd; return adp.Fill(dt); });
+            ds.Tables.Add(run(sSql, oParams, cmd => cmd.ReadAll()));
             return ds;
         }
 
@@ -87,10 +86,7 @@ namespace vs.com.dalbero.evdalor.telrerel.dci.ped.impl
             {
                 cmd.Parameters.Clear();   // only the function's own arguments
                 foreach (OracleParameter a in args) cmd.Parameters.Add(a);
-                DataTable dt = new DataTable();
-                OracleDataAdapter adp = new OracleDataAdapter();
-                adp.SelectCommand = cmd;
-                adp.Fill(dt);
+                DataTable dt = cmd.ReadAll();
                 return dt.Rows.Count > 0 ? dt.Rows[0][0] : DBNull.Value;
             });
             if (oResult != null) oResult.Value = oValue;
