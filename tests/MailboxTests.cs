@@ -271,14 +271,17 @@ namespace DCIMail.Tests
                 Form1 form = Window();
                 var page = new NewPage(form.m_tabControl, null);
                 form.m_tabControl.Controls.Add(page);
+                form.m_tabControl.SelectedTab = page;
+                page.m_target.Focus();
                 using (var d = new DialogCloser())
                 {
                     Assert.False(Mail(page).sendMail("SEND", ""));
                     Assert.Contains("請選擇郵件的接收者﹐然后再發送。", d.Texts);
                     page.m_target.Text = "Bob,Nobody";
-                    Assert.True(Mail(page).sendMail("SEND", ""));
+                    TestEnv.Click(Mail(page), "m_send_Click");
                     Assert.Contains("你選擇的用戶:Nobody 不存在﹐跳過發送給該用戶﹗", d.Texts);
                 }
+                Assert.DoesNotContain(page, form.m_tabControl.TabPages.Cast<TabPage>());
                 Assert.Equal(1L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_mail_info WHERE MAIL_UNICODE='" + Mail(page).eMailId + "' AND MAIL_RECEIVER_EMP_NO='E002'")));
                 form.Close();
             });

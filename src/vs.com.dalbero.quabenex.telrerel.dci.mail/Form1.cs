@@ -413,8 +413,9 @@ ORDER BY a.RECEIVER_TIME DESC
 
         private void m_tabControl_ControlRemoved(object sender, ControlEventArgs e)
         {
-            // 關閉含焦點的頁面時先移開焦點 (Mono 的 TabControl 否則會選到已移除的頁面)
-            if (e.Control.ContainsFocus) l_inbox.Focus();
+            // 關閉含焦點或含活動控件的頁面時先移開焦點 (Mono 的 TabControl 否則會選到已移除的頁面;
+            // 消息框關閉后 ContainsFocus 為 false, 但 splitContainer1 的 ActiveControl 仍在頁面內)
+            if (e.Control.ContainsFocus || e.Control.Contains(splitContainer1.ActiveControl)) l_inbox.Focus();
         }
 
         private void addPage(TabPage page)
