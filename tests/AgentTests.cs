@@ -62,6 +62,38 @@ namespace DCIMail.Tests
         }
 
         [Fact]
+        public void MultiSelectStaysOpenAfterARefusedOkAndTakesADoubleClickedRow()
+        {
+            TestEnv.Ui(() =>
+            {
+                TestEnv.Reset();
+                AgentMain am = OpenAgentMain();
+                TestEnv.Field<Button>(am, "btnNew").PerformClick();
+                AgentSetUp setup = TestEnv.Field<AgentSetUp>(am, "agentsetup");
+                var seen = new List<string>();
+                using (var d = new DialogCloser(DialogResult.OK, f =>
+                {
+                    f.FormClosed += delegate { seen.Add("closed " + f.DialogResult); };
+                    ListView lv = TestEnv.Field<ListView>(f, "listView1");
+                    TestEnv.Field<Button>(f, "btnOK").PerformClick();
+                    seen.Add(f.DialogResult.ToString());
+                    lv.Items[0].Checked = lv.Items[1].Checked = true;
+                    TestEnv.Click(f, "List_Item_DoubleClick");
+                    seen.Add(f.DialogResult.ToString());
+                    lv.Items[0].Checked = false;
+                    TestEnv.Click(f, "List_Item_DoubleClick");
+                }))
+                {
+                    TestEnv.Click(setup, "btnProxyEmp_Click");
+                    Assert.Equal(new[] { "請選擇一條數據", "只能選擇一條數據" }, d.Texts);
+                }
+                Assert.Equal(new[] { "None", "None", "closed OK" }, seen);
+                Assert.Equal("E002", TestEnv.Field<Lib_Shared_DCI.CodeTextBox>(setup, "txtProxyEmp").Code);
+                am.Close();
+            });
+        }
+
+        [Fact]
         public void DeleteCheckedProxies()
         {
             TestEnv.Ui(() =>
@@ -109,6 +141,8 @@ namespace DCIMail.Tests
                     TestEnv.Click(new Form1(), "l_adduser_LinkClicked");
                 Assert.Equal("王新人", TestEnv.Scalar("select emp_name from mes1.c_emp where emp_no='E900'"));
                 Assert.Equal(1, Convert.ToInt32(TestEnv.Scalar("select count(*) from mes1.c_emp_detail where emp_no='E900'")));
+                byte[] stored = Convert.FromBase64String((string)TestEnv.Scalar("select emp_pwd from mes1.c_emp where emp_no='E900'"));
+                Assert.Equal(stored.Skip(16), new System.Security.Cryptography.Rfc2898DeriveBytes("pw", stored.Take(16).ToArray(), 10000).GetBytes(20));
 
                 Form1.init(new DCIConfiguration(new Dictionary<string, string> { { "ConnectionString", TestEnv.ConnStr },
                     { "EmpNo", "E900" }, { "ConfigPath", TestEnv.Config.getProperty("ConfigPath") } }), (level, msg) => { });

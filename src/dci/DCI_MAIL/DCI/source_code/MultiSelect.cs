@@ -22,13 +22,13 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             this.strTitle = _strTitle;
 
             InitializeComponent();
-            this.btnOK.DialogResult = DialogResult.OK;
         }
 
         private void btnOK_Click(object sender, EventArgs e)
         {
 
             int iCount = 0;
+            strReturnCode = strReturnName = string.Empty;
             foreach (ListViewItem item in listView1.CheckedItems)
             {
                 iCount++;
@@ -49,6 +49,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             if (strReturnName != "") strReturnName = strReturnName.Substring(0, strReturnName.Length - 1);
 
             strRetureValue = strReturnCode + "#" + strReturnName;
+            this.DialogResult = DialogResult.OK;
         }
 
         private void MultiSelect_Load(object sender, EventArgs e)
@@ -82,7 +83,6 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         private void List_Item_DoubleClick(object sender, EventArgs e)
         {
             this.btnOK_Click(sender, e);
-            this.Close();
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Data;
 using System.Windows.Forms;
 using System.Data.OracleClient;
 using System.Net;
+using System.Security.Cryptography;
 
 namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 {
@@ -281,7 +282,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 				comm.Parameters.Clear();
 				comm.Parameters.Add("EMP_ID",emp_id);
 				comm.Parameters.Add("EMP_NAME",emp_name);
-				comm.Parameters.Add("EMP_PWD",emp_pwd);
+				comm.Parameters.Add("EMP_PWD",hashPassword(emp_pwd));
 				comm.Parameters.Add("EMP_IP", ip_add);
 				comm.Transaction =conn.BeginTransaction();
 				comm.ExecuteNonQuery();
@@ -309,6 +310,19 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 				}
 			}
 
+		}
+
+		/// <summary>
+		/// 密碼加鹽雜湊 (PBKDF2, 10000 次): 16 字節隨機鹽接 20 字節雜湊值, 以 Base64 存放
+		/// </summary>
+		private static string hashPassword(string emp_pwd)
+		{
+			byte[] salt = new byte[16];
+			new RNGCryptoServiceProvider().GetBytes(salt);
+			byte[] stored = new byte[36];
+			salt.CopyTo(stored, 0);
+			new Rfc2898DeriveBytes(emp_pwd, salt, 10000).GetBytes(20).CopyTo(stored, 16);
+			return Convert.ToBase64String(stored);
 		}
 		#endregion
 
