@@ -104,6 +104,9 @@ namespace DCIMail.Tests
                 lv.Items[2].Checked = true;
                 Edit(pp, "btwebupdate_Click", "Mono", "www.mono-project.com", "guest");
                 Assert.Equal("Mono|www.mono-project.com|guest", Rows(lv)[2]);
+                lv.Items[0].Checked = lv.Items[2].Checked = true;
+                Delete(pp, "btwebdelete_Click");
+                Assert.Equal(new[] { "範例|http://example.com|guest" }, Rows(lv));
                 foreach (ListViewItem li in lv.Items) li.Checked = true;
                 Delete(pp, "btwebdelete_Click");
                 Assert.Empty(lv.Items);
@@ -122,6 +125,9 @@ namespace DCIMail.Tests
                 lv.Items[0].Checked = true;
                 Delete(pp, "bttdelete_Click");
                 Assert.Equal(new[] { "2024/01/02|開會", "2024/01/09|Call Bob", "2024/01/08|午餐" }, Rows(lv));
+                lv.Items[0].Checked = lv.Items[2].Checked = true;
+                Delete(pp, "bttdelete_Click");
+                Assert.Equal(new[] { "2024/01/09|Call Bob" }, Rows(lv));
             });
         }
 
@@ -271,6 +277,7 @@ namespace DCIMail.Tests
         [InlineData(new[] { 0 }, "[乙★2★y]\r\n[丙★3★z]")]
         [InlineData(new[] { 1 }, "[甲★1★x]\r\n[丙★3★z]")]
         [InlineData(new[] { 2 }, "[甲★1★x]\r\n[乙★2★y]")]
+        [InlineData(new[] { 0, 2 }, "[乙★2★y]")]
         [InlineData(new[] { 0, 1, 2 }, "")]
         public void Format_DeleteRemovesTheEntryAndOneLineBreak(int[] rows, string expected)
         {

@@ -208,12 +208,12 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                             track_receive = listViewcontect.CheckedItems[i].SubItems[1].Text.Trim();
                             track_copy = listViewcontect.CheckedItems[i].SubItems[2].Text.Trim();
                             //如果是第一行读取 item第一行与最后一行也是非全选的情况下索引是从0开始的
-                            if (!listViewcontect.Items[0].Checked)//添加一行即将索引变化
+                            if (!listViewcontect.Items[0].Checked || listViewcontect.CheckedItems[i].Index == listViewcontect.Items.Count - 1)//添加一行即将索引变化; 最后一行之后没有换行
                             {
                                 str = "\r\n[" + track_name + "★" + track_receive + "★" + track_copy + "]";
                             }
                             else
-                            {//最后一行但不能是第一行
+                            {//不是最后一行
                                 if (listViewcontect.Items.Count != 1)
                                     str = "[" + track_name + "★" + track_receive + "★" + track_copy + "]\r\n";
                                 else
@@ -293,13 +293,13 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                             track_name = listViewtodolist.CheckedItems[i].SubItems[0].Text.Trim();
                             track_receive2 = listViewtodolist.CheckedItems[i].SubItems[1].Text.Trim();
                             //如果是第一行读取 item第一行与最后一行也是非全选的情况下索引是从0开始的
-                            if (!listViewtodolist.Items[0].Checked)//添加一行即将索引变化
+                            if (!listViewtodolist.Items[0].Checked || listViewtodolist.CheckedItems[i].Index == listViewtodolist.Items.Count - 1)//添加一行即将索引变化; 最后一行之后没有换行
                             {
                                 str = "\r\n[" + track_name + "★" + track_receive2 + "]";
                             }
                             else
                             {
-                                if (listViewtodolist.Items.Count != 1)//最后一行但不能是第一行也不能老大自己一个人的时候
+                                if (listViewtodolist.Items.Count != 1)//不是最后一行也不能老大自己一个人的时候
                                     str = "[" + track_name + "★" + track_receive2 + "]\r\n";
                                 else
                                     str = "[" + track_name + "★" + track_receive2 + "]";
@@ -382,12 +382,12 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                             track_receive3 = listViewweb.CheckedItems[i].SubItems[1].Text.Trim();
                             track_copy3 = listViewweb.CheckedItems[i].SubItems[2].Text.Trim();
                             //如果是第一行读取 item第一行与最后一行也是非全选的情况下索引是从0开始的
-                            if (!listViewweb.Items[0].Checked)//添加一行即将索引变化
+                            if (!listViewweb.Items[0].Checked || listViewweb.CheckedItems[i].Index == listViewweb.Items.Count - 1)//添加一行即将索引变化; 最后一行之后没有换行
                             {
                                 str = "\r\n[" + track_name + "★" + track_receive3 + "★" + track_copy3 + "]";
                             }
                             else
-                            {//最后一行但不能是第一行
+                            {//不是最后一行
                                 if (listViewweb.Items.Count != 1)
                                     str = "[" + track_name + "★" + track_receive3 + "★" + track_copy3 + "]\r\n";
                                 else
