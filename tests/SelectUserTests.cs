@@ -97,7 +97,7 @@ namespace DCIMail.Tests
         public void EditGroup_Change_RewritesMembersAndPickerAddsTheNewOnes()
         {
             Reset();
-            File.WriteAllText(Ini, "[.Team]\r\nMailGroup=Bob,Carol\r\n");
+            File.WriteAllText(Ini, "[.Team]\r\nMailGroup=Bob,Carol\r\n[.All]\r\nMailGroup=Bob,Carol,Dave\r\n");
             var texts = new List<string>();
             Ui(() =>
             {
@@ -118,7 +118,7 @@ namespace DCIMail.Tests
                 picker.Close();
             });
             Assert.Equal(new[] { "修改成功!" }, texts);
-            Assert.Equal("[.Team]\r\nMailGroup=Bob,Alice", File.ReadAllText(Ini).Trim());
+            Assert.Equal("[.Team]\r\nMailGroup=Bob,Alice\r\n[.All]\r\nMailGroup=Bob,Carol,Dave", File.ReadAllText(Ini).Trim());
         }
 
         [Fact]

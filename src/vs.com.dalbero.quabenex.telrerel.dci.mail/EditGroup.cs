@@ -639,7 +639,7 @@ select depart_unicode,depart_name,pre_depart_unicode,depart_layer,depart_sort fr
                 {
                     sendstr = sendstr + grouplist.Items[i].ToString() + ",";
                 }
-                backstr = resule.Replace(empL, sendstr.Substring(0, sendstr.Length - 1));
+                backstr = resule.Replace("[." + depart + "]\r\nMailGroup=" + empL, "[." + depart + "]\r\nMailGroup=" + sendstr.Substring(0, sendstr.Length - 1));
                 sw = new StreamWriter(MailMemoryStone.ConfigPath + "DCIMail.ini", false, Encoding.Default);
                 sw.WriteLine(backstr);
                 sw.Close();
