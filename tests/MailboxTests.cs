@@ -283,6 +283,34 @@ namespace DCIMail.Tests
                 }
                 Assert.DoesNotContain(page, form.m_tabControl.TabPages.Cast<TabPage>());
                 Assert.Equal(1L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_mail_info WHERE MAIL_UNICODE='" + Mail(page).eMailId + "' AND MAIL_RECEIVER_EMP_NO='E002'")));
+                Assert.Equal(1L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_mail_info WHERE MAIL_UNICODE='" + Mail(page).eMailId + "'")));
+                Assert.Equal(1L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes1.r_msg_send WHERE MSG='mail" + Mail(page).eMailId + "@#E001'")));
+                form.Close();
+            });
+        }
+
+        [Fact]
+        public void Write_StopsWhenTheReceiversOrTheMailIdCannotBeRead()
+        {
+            TestEnv.Ui(() =>
+            {
+                Form1 form = Window();
+                var page = new NewPage(form.m_tabControl, null);
+                form.m_tabControl.Controls.Add(page);
+                page.m_target.Text = "Bob";
+                foreach (string table in new[] { "mes1.C_EMP", "mes1.MAIL_ID_SEQ" })
+                {
+                    TestEnv.Exec("RENAME TABLE " + table + " TO " + table + "_X");
+                    try
+                    {
+                        using (var d = new DialogCloser())
+                        {
+                            Assert.False(Mail(page).sendMail("SEND", ""));
+                            Assert.Single(d.Texts);
+                        }
+                    }
+                    finally { TestEnv.Exec("RENAME TABLE " + table + "_X TO " + table); }
+                }
                 form.Close();
             });
         }
@@ -309,6 +337,8 @@ namespace DCIMail.Tests
                 page.rich_memo.Select(3, 0);
                 emoticons.SelectedIndex = 0;
                 Assert.Equal("abc" + emoticons.Items[0], page.rich_memo.Text);
+                page.rich_memo.Select(0, 3);
+                Assert.Equal(20f, page.rich_memo.SelectionFont.Size);
 
                 string dir = TempDir();
                 var files = new[] { "a.txt", "b.txt", "c.txt" }.Select(n => Path.Combine(dir, n)).ToArray();

@@ -73,6 +73,30 @@ namespace DCIMail.Tests
         }
 
         [Fact]
+        public void Pick_KeepsANameThatIsPartOfAnotherReceiver()
+        {
+            Reset();
+            Exec("INSERT INTO mes1.C_EMP (EMP_NO, EMP_NAME, DEPART_UNICODE) VALUES ('E007', 'Bo', 'D100')");
+            Ui(() =>
+            {
+                var form = new Form1();
+                form.Show();
+                var page = new NewPage(form.m_tabControl, null);
+                form.m_tabControl.Controls.Add(page);
+                page.m_target.Text = "Bob";
+                using (new DialogCloser(DialogResult.OK, p =>
+                {
+                    Pick(F<TreeView>(p, "treeView1"), "Bo");
+                    Click(p, "btnAdd_Click");
+                    F<Button>(p, "btnOK").PerformClick();
+                }))
+                    Click(F<NewMail>(page, "NM"), "m_pupo_Click");
+                Assert.Equal("Bob,Bo", page.m_target.Text);
+                form.Close();
+            });
+        }
+
+        [Fact]
         public void EditGroup_New_WritesGroupAndPickerShowsIt()
         {
             Reset();

@@ -509,7 +509,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                     m_target.Text = sec.m_sel_list.Items[i].ToString();
                     continue;
                 }
-                int ate = m_target.Text.IndexOf(sec.m_sel_list.Items[i].ToString());
+                int ate = ("," + m_target.Text + ",").IndexOf("," + sec.m_sel_list.Items[i].ToString() + ",");
                 if (ate >= 0)
                 {
                     continue;
@@ -571,16 +571,19 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                         {
                             this.Cursor = System.Windows.Forms.Cursors.Arrow;
                             MessageBox.Show("你選擇的用戶:" + receivers[i] + " 不存在﹐跳過發送給該用戶﹗");
+                            receivers[i] = null;
                         }
                         else
                         {
                             receivers[i] = emp_no;
                         }
                     }
+                    receivers = Array.FindAll(receivers, r => r != null);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message, "GetReceiver()", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return null;
                 }
             }
             return receivers;
@@ -841,7 +844,8 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 
             int startIndex = rich_memo.SelectionStart;
             rich_memo.Focus();
-            rich_memo.Text = rich_memo.Text.Insert(rich_memo.SelectionStart, cbEp.SelectedItem.ToString());
+            rich_memo.Select(startIndex, 0);
+            rich_memo.SelectedText = cbEp.SelectedItem.ToString();
             rich_memo.Select((startIndex + cbEp.SelectedItem.ToString().Length), 0);
 
         }
@@ -1032,6 +1036,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                 string subject = sSubject;
                 string[] recvIDs = GetReceiver(sReceiverList);
                 eMailId = mail_id = getFreeMailID();
+                if (recvIDs == null || mail_id == null) return false;
 
                 if (idciMsg != null)
                 {
