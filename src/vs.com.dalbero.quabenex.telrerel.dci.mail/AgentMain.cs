@@ -6,7 +6,6 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
     using System.Data.OracleClient;
     using System.Drawing;
     using System.Windows.Forms;
-    using vs.com.dalbero.quabenex.telrerel.dci.mail;
     using XPControls;
 
     public class AgentMain : Form {
@@ -32,7 +31,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
             this.InitializeComponent();
         }
 
-        private void xpButton1_Click(object sender, EventArgs e) {
+        private void btnNew_Click(object sender, EventArgs e) {
             this.agentsetup = new AgentSetUp();
             this.agentsetup.Show();
             this.agentsetup.txtEmpNo.Code = MailMemoryStone.emp_id;
@@ -52,7 +51,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
                 this.comm.CommandType = CommandType.Text;
                 this.comm.CommandText = str;
                 this.comm.Parameters.Clear();
-                this.comm.Parameters.Add("emp_no", (object)this.strEmpNo);
+                this.comm.Parameters.Add("emp_no", this.strEmpNo);
                 this.adp.SelectCommand = this.comm;
                 this.adp.Fill(dt);
                 this.agent_list.Items.Clear();
@@ -76,8 +75,8 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
                     }
                 }
                 this.agent_list.EndUpdate();
-            } catch (Exception exception1) {
-                MessageBox.Show(exception1.ToString());
+            } catch (Exception exception) {
+                MessageBox.Show(exception.ToString());
             } finally {
                 if (this.conn.State == ConnectionState.Open) {
                     this.conn.Close();
@@ -94,7 +93,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
             this.comm.Connection = this.conn;
             try {
                 this.comm.Parameters.Clear();
-                this.comm.Parameters.Add("emp_no", (object)MailMemoryStone.emp_id);
+                this.comm.Parameters.Add("emp_no", MailMemoryStone.emp_id);
                 this.comm.CommandType = CommandType.Text;
                 this.comm.CommandText = str;
                 this.adp.SelectCommand = this.comm;
@@ -163,25 +162,25 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
             this.agent_list.ForeColor = SystemColors.WindowText;
             this.agent_list.FullRowSelect = true;
             this.agent_list.GridLines = true;
-            this.agent_list.Location = new Point(0x3b, 0x3d);
+            this.agent_list.Location = new Point(59, 61);
             this.agent_list.Name = "agent_list";
-            this.agent_list.Size = new Size(0x256, 0x16e);
+            this.agent_list.Size = new Size(598, 366);
             this.agent_list.TabIndex = 2;
             this.agent_list.UseCompatibleStateImageBehavior = false;
             this.agent_list.View = View.Details;
             this.panel1.Controls.Add(this.btnRefresh);
             this.panel1.Controls.Add(this.btnDelete);
             this.panel1.Controls.Add(this.btnNew);
-            this.panel1.Location = new Point(0x38, 0x18);
+            this.panel1.Location = new Point(56, 24);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new Size(0x256, 0x25);
+            this.panel1.Size = new Size(598, 37);
             this.panel1.TabIndex = 3;
             this.btnRefresh.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top | AnchorStyles.Bottom;
             this.btnRefresh.Cursor = Cursors.Hand;
             this.btnRefresh.Enabled = false;
-            this.btnRefresh.Location = new Point(0x16d, 8);
+            this.btnRefresh.Location = new Point(365, 8);
             this.btnRefresh.Name = "btnRefresh";
-            this.btnRefresh.Size = new Size(0x4b, 0x17);
+            this.btnRefresh.Size = new Size(75, 23);
             this.btnRefresh.TabIndex = 7;
             this.btnRefresh.Text = "刷新";
             this.btnRefresh.UseVisualStyleBackColor = true;
@@ -189,9 +188,9 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
             this.btnDelete.Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top | AnchorStyles.Bottom;
             this.btnDelete.Cursor = Cursors.Hand;
             this.btnDelete.Enabled = false;
-            this.btnDelete.Location = new Point(0x101, 9);
+            this.btnDelete.Location = new Point(257, 9);
             this.btnDelete.Name = "btnDelete";
-            this.btnDelete.Size = new Size(0x4b, 0x17);
+            this.btnDelete.Size = new Size(75, 23);
             this.btnDelete.TabIndex = 6;
             this.btnDelete.Text = "刪除";
             this.btnDelete.UseVisualStyleBackColor = true;
@@ -200,16 +199,16 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail {
             this.btnNew.BackColor = SystemColors.ActiveCaption;
             this.btnNew.Cursor = Cursors.Hand;
             this.btnNew.Enabled = false;
-            this.btnNew.Location = new Point(0x93, 9);
+            this.btnNew.Location = new Point(147, 9);
             this.btnNew.Name = "btnNew";
-            this.btnNew.Size = new Size(0x4b, 0x17);
+            this.btnNew.Size = new Size(75, 23);
             this.btnNew.TabIndex = 4;
             this.btnNew.Text = "新增";
             this.btnNew.UseVisualStyleBackColor = false;
-            this.btnNew.Click += new EventHandler(this.xpButton1_Click);
+            this.btnNew.Click += new EventHandler(this.btnNew_Click);
             this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.ClientSize = new Size(0x2c8, 0x1e3);
+            this.ClientSize = new Size(712, 483);
             base.Controls.Add(this.panel1);
             base.Controls.Add(this.agent_list);
             base.Name = "AgentMain";
