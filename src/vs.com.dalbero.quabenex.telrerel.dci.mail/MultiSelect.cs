@@ -67,8 +67,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                ListViewItem item = new ListViewItem();
-                item = listView1.Items.Add((i + 1).ToString());
+                ListViewItem item = listView1.Items.Add((i + 1).ToString());
                 for (int j = 0; j < dt.Columns.Count; j++)
                 {
                     item.SubItems.Add(dt.Rows[i][j].ToString());

@@ -724,7 +724,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 
         private void m_file_list_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue != 46) return;
+            if (e.KeyCode != Keys.Delete) return;
 
             if (m_file_list.SelectedIndices.Count == 0)
             {

@@ -427,7 +427,7 @@ WHERE A.sender_emp_no = B.emp_no and A.send_FLAG = 0 and a.sender_emp_no = :SEND
 
         private void m_send_list_ColumnClick(object sender, System.Windows.Forms.ColumnClickEventArgs e)
         {
-            int index = Convert.ToInt32(e.Column.ToString());
+            int index = e.Column;
             if (index < 0 || index > 5)
                 return;
 
