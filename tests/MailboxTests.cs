@@ -8,7 +8,7 @@ using vs.com.dalbero.quabenex.telrerel.dci.mail;
 
 namespace DCIMail.Tests
 {
-    /// <summary>The main window's jobs: inbox, reading, attachments, reply, forward, writing, sent box, resend.</summary>
+    /// <summary>What the main window does: inbox, reading, attachments, reply, forward, writing, sent box, resend.</summary>
     public class MailboxTests
     {
         static Form1 Window()

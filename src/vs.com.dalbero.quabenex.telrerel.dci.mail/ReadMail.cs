@@ -79,7 +79,6 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             readpage_Load();
         }
 
-        #region 窗體占位代碼
         /// <summary> 
         /// Clean up any resources being used.
         /// </summary>
@@ -429,7 +428,6 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             this.ResumeLayout(false);
 
         }
-        #endregion
         #endregion
         #region 事件	
         private void m_sender_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
