@@ -714,7 +714,7 @@ select depart_unicode,depart_name,pre_depart_unicode,depart_layer,depart_sort fr
         private StreamWriter sw;
         private string ConfigPath = MailMemoryStone.ConfigPath + "Depart.ini";
 
-        private List<string> BT(string str, char operation1, char operation2)
+        private List<string> SplitBetween(string str, char startChar, char endChar)
         {
             List<string> strList = new List<string>();
             List<int> li1 = new List<int>();  //存储[.位置
@@ -723,14 +723,14 @@ select depart_unicode,depart_name,pre_depart_unicode,depart_layer,depart_sort fr
             for (int i = 0; i < str.Length; i++)
             {
                 //找出[.位置
-                if (str.Substring(i, 1).Equals(operation1.ToString()))
+                if (str.Substring(i, 1).Equals(startChar.ToString()))
                     li1.Add(i);
             }
 
             for (int i = li1[0] + 1; i < str.Length; i++)
             {
                 //找出]位置
-                if (str.Substring(i, 1).Equals(operation2.ToString()))
+                if (str.Substring(i, 1).Equals(endChar.ToString()))
                     li2.Add(i);
 
             }
@@ -758,11 +758,11 @@ select depart_unicode,depart_name,pre_depart_unicode,depart_layer,depart_sort fr
         private void ReadConfig()
         {
             sr = new StreamReader(MailMemoryStone.ConfigPath + "DCIMail.ini", Encoding.Default);
-            string aa = sr.ReadToEnd();
-            if (aa.Trim() != "")
+            string text = sr.ReadToEnd();
+            if (text.Trim() != "")
             {
-                depart = BT(aa, '[', ']');
-                emp = BT(aa, '=', '[');
+                depart = SplitBetween(text, '[', ']');
+                emp = SplitBetween(text, '=', '[');
                 for (int i = 0; i < depart.Count; i++)
                 {
                     GroupEdit.Items.Add(depart[i]);

@@ -735,9 +735,9 @@ WHERE MAIL_UNICODE = :MAIL_ID
 					int i = 0;
 					foreach (DataRow dataRow in dt.Rows)
 					{
-						ListViewItem lvItem4 = new ListViewItem((++i).ToString());
-						lvItem4.SubItems.Add(dataRow["FILE_NAME"].ToString());
-						m_file_list.Items.Add(lvItem4);
+						ListViewItem lvItem = new ListViewItem((++i).ToString());
+						lvItem.SubItems.Add(dataRow["FILE_NAME"].ToString());
+						m_file_list.Items.Add(lvItem);
 					}
 				}
             }
@@ -765,7 +765,7 @@ WHERE MAIL_UNICODE = :MAIL_ID
                     conn.Open();
                 }
                 comm.Connection = conn;
-                string strSql4 = "SELECT FILE_BODY,length(file_body) FROM MES4.R_MAIL_FILE_BODY WHERE MAIL_UNICODE = :MAIL_ID AND FILE_NAME = :FILE_NAME";
+                string strSql = "SELECT FILE_BODY,length(file_body) FROM MES4.R_MAIL_FILE_BODY WHERE MAIL_UNICODE = :MAIL_ID AND FILE_NAME = :FILE_NAME";
 
                 for (int i = 0; i < this.m_file_list.Items.Count; i++)
                 {
@@ -778,7 +778,7 @@ WHERE MAIL_UNICODE = :MAIL_ID
                         desPath = savePath + "\\" + desPath;
 
                         comm.CommandType = CommandType.Text;
-                        comm.CommandText = strSql4;
+                        comm.CommandText = strSql;
                         comm.Parameters.Clear();
                         comm.Parameters.Add("MAIL_ID", this.mail_id);
                         comm.Parameters.Add("FILE_NAME", srcURI);
