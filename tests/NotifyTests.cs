@@ -118,6 +118,8 @@ namespace DCIMail.Tests
                 formNotice notice = Notice();
                 TestEnv.Click(notice, "button2_Click");
                 Assert.True(notice.IsDisposed);
+                Assert.False(TestEnv.Field<Thread>(notice, "thread").IsAlive);
+                new formNotice().Dispose();
                 Assert.DoesNotContain(notice, Application.OpenForms.Cast<Form>());
                 Assert.Empty(Application.OpenForms.OfType<SocketClient.Form1>());
             });

@@ -28,7 +28,11 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
 
         protected override void Dispose(bool disposing)
         {
-            thread.Suspend();
+            if (thread != null)
+            {
+                thread.Abort();
+                thread.Join();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -135,10 +139,10 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
                 {
                     Console.Beep(3000, VarDuration);
                 }
-                label1.ForeColor = Color.FromArgb(sred, sgreen, sblue);
+                this.BeginInvoke(new Action(() => label1.ForeColor = Color.FromArgb(sred, sgreen, sblue)));
 
                 System.Threading.Thread.Sleep(200);
-                label2.ForeColor = Color.FromArgb(sgreen, sred, sblue);
+                this.BeginInvoke(new Action(() => label2.ForeColor = Color.FromArgb(sgreen, sred, sblue)));
                 if (ifSound == true)
                 {
                     Console.Beep(VarFrequency, VarDuration);
@@ -150,7 +154,7 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         {
             this.Close();
             this.Dispose();
-            thread.Suspend();
+            thread.Abort();
         }
     }
 }
