@@ -115,6 +115,18 @@ namespace DCIMail.Tests
                     Assert.Contains("附件下載完畢!", d.Texts);
                 }
                 Assert.Equal(body, File.ReadAllBytes(TestEnv.Field<SaveFileDialog>(page.RM, "m_saveFileDialog").FileName));
+                TestEnv.Field<SaveFileDialog>(page.RM, "m_saveFileDialog").InitialDirectory = TempDir();
+                TestEnv.Exec("RENAME TABLE mes4.R_MAIL_FILE_BODY TO mes4.R_MAIL_FILE_BODY_X");
+                try
+                {
+                    using (var d = new DialogCloser())
+                    {
+                        TestEnv.Click(page.RM, "m_file_list_DoubleClick");
+                        Assert.Contains(d.Texts, t => t.StartsWith("下載文件失敗﹗"));
+                        Assert.DoesNotContain("附件下載完畢!", d.Texts);
+                    }
+                }
+                finally { TestEnv.Exec("RENAME TABLE mes4.R_MAIL_FILE_BODY_X TO mes4.R_MAIL_FILE_BODY"); }
 
                 string all = TempDir();
                 TestEnv.Field<FolderBrowserDialog>(page.RM, "folderSelPath").SelectedPath = all;
@@ -148,6 +160,7 @@ namespace DCIMail.Tests
                 Assert.Equal(0L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_mail_file_body WHERE MAIL_UNICODE='" + id + "'")));
                 Assert.Equal("0", TestEnv.Scalar("SELECT MAX(FILE_FLAG) FROM mes4.r_mail_info WHERE MAIL_UNICODE='" + id + "'"));
                 Assert.Equal("", form.m_mail_list.Items.Cast<ListViewItem>().Single(i => (string)i.Tag == id).SubItems[4].Text);
+                Assert.Equal(2, TestEnv.Field<ListView>(page.RM, "m_file_list").Columns.Count);
                 form.Close();
             });
         }
@@ -225,6 +238,16 @@ namespace DCIMail.Tests
                 string newId = Mail(fwd).eMailId;
                 Assert.Equal(TestEnv.Query("SELECT FILE_NAME, FILE_BODY FROM mes4.r_mail_file_body WHERE MAIL_UNICODE='" + id + "' ORDER BY FILE_NAME").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToBase64String((byte[])r[1]) + r[0]),
                              TestEnv.Query("SELECT FILE_NAME, FILE_BODY FROM mes4.r_mail_file_body WHERE MAIL_UNICODE='" + newId + "' ORDER BY FILE_NAME").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToBase64String((byte[])r[1]) + r[0]));
+
+                using (var d = new DialogCloser(DialogResult.OK))
+                    TestEnv.Click(page.RM, "m_btn_rev_Click");
+                fwd = (NewPage)form.m_tabControl.SelectedTab;
+                fwd.m_target.Text = "Bob";
+                TestEnv.Exec("DELETE FROM mes4.r_mail_file_body WHERE MAIL_UNICODE='" + id + "'");
+                using (var d = new DialogCloser())
+                    TestEnv.Click(Mail(fwd), "m_send_Click");
+                Assert.Contains(fwd, form.m_tabControl.TabPages.Cast<TabPage>());
+                Assert.Equal(0L, Convert.ToInt64(TestEnv.Scalar("SELECT COUNT(*) FROM mes4.r_mail_info WHERE MAIL_UNICODE='" + Mail(fwd).eMailId + "'")));
 
                 using (var d = new DialogCloser(DialogResult.Cancel))
                     TestEnv.Click(page.RM, "m_btn_rev_Click");
@@ -339,6 +362,10 @@ namespace DCIMail.Tests
                 Assert.Equal("abc" + emoticons.Items[0], page.rich_memo.Text);
                 page.rich_memo.Select(0, 3);
                 Assert.Equal(20f, page.rich_memo.SelectionFont.Size);
+                page.rich_memo.SelectionColor = System.Drawing.Color.Red;
+                using (var d = new DialogCloser(DialogResult.Cancel))
+                    TestEnv.Click(mail, "button2_Click");
+                Assert.Equal(System.Drawing.Color.Red.ToArgb(), page.rich_memo.SelectionColor.ToArgb());
 
                 string dir = TempDir();
                 var files = new[] { "a.txt", "b.txt", "c.txt" }.Select(n => Path.Combine(dir, n)).ToArray();

@@ -904,8 +904,8 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
             colorDialog1.FullOpen = true;
             colorDialog1.ShowHelp = true;
             colorDialog1.Color = Color.Black;
-            colorDialog1.ShowDialog();
-            rich_memo.SelectionColor = colorDialog1.Color;
+            if (colorDialog1.ShowDialog() == DialogResult.OK)
+                rich_memo.SelectionColor = colorDialog1.Color;
         }
 
         private void m_target_DragEnter(object sender, DragEventArgs e)
@@ -1144,7 +1144,8 @@ INSERT INTO MES4.R_MAIL_FILE_BODY(MAIL_UNICODE,FILE_NAME,FILE_BODY) VALUES(:MAIL
                             catch (Exception ex)
                             {
                                 MailMemoryStone.log(7, string.Format("EXP : {0}: filename = {1}", ex.ToString(), filesrc));
-                                MessageBox.Show("轉呈附件時出錯!" + ex.Message);
+                                MessageBox.Show("轉呈附件時出錯﹐郵件發送終止﹗" + ex.Message);
+                                return false;
                             }
                         }
                     }

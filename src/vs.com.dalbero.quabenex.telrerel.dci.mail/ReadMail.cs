@@ -639,6 +639,7 @@ SELECT EMP_NAME FROM MES1.C_EMP WHERE EMP_NO = :EMP_NO
 					{
 						this.Cursor = Cursors.Arrow;
 						System.Windows.Forms.MessageBox.Show("下載文件失敗﹗" + er);
+						return;
 					}
 					finally
 					{
@@ -891,7 +892,7 @@ WHERE MAIL_UNICODE=:MAIL_ID
 ", null); 
 
                 myDBAccess.commit();
-                this.m_file_list.Clear();
+                this.m_file_list.Items.Clear();
                 MailMemoryStone.form1.refresh_mail_list();
             }
             catch (Exception ce)
