@@ -100,6 +100,7 @@ namespace DCIMail.Tests
         public void EditGroup_New_WritesGroupAndPickerShowsIt()
         {
             Reset();
+            Exec("INSERT INTO mes1.C_DEPART (DEPART_UNICODE, DEPART_NAME, PRE_DEPART_UNICODE, DEPART_LAYER, DEPART_SORT) VALUES ('D110', 'Sales East', 'D100', '2', 1)");
             var texts = new List<string>();
             Ui(() =>
             {

@@ -490,7 +490,7 @@ select depart_unicode,depart_name,pre_depart_unicode,depart_layer,depart_sort fr
         private List<TreeNode> FindNode(TreeNode tn)
         {
             if (tn == null) return null;
-            if (tn.Nodes.Count == 0)
+            if (tn.Nodes.Count == 0 && tn.ImageIndex < 2) // 2, 3 為部門
                 tnode.Add(tn);
             else
             {
