@@ -559,7 +559,7 @@ WHERE A.sender_emp_no = B.emp_no and A.send_FLAG = 0 and a.sender_emp_no = :SEND
                     comm.CommandText = strSQL;
                     comm.Parameters.Clear();
                     comm.Parameters.Add("MAIL_ID", strID);
-                    comm.ExecuteReader();
+                    comm.ExecuteNonQuery();
                 }
                 catch (Exception ex)
                 {
