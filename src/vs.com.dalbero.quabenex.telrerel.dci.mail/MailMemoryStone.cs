@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using vs.com.dalbero.evdalor.telrerel.dci.ped.impl;
 using vs.com.dalbero.evdalor.telrerel.dci.ped.itf;
 
@@ -17,11 +18,15 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         public static Action<int, string> logger = null;
 
         /// <summary>
-        /// 取得數據庫連接 (sDBName 為 null 時是設定的數據庫)
+        /// 取得數據庫連接 (sDBName 為 null 時是設定的數據庫, 否則是設定連接上名為 sDBName 的數據庫)
         /// </summary>
         public static IDCIDBAccess getConnection(string sDBName = null)
         {
-            return new DCIDBAccess(ConnectionString);
+            if (sDBName == null) return new DCIDBAccess(ConnectionString);
+            DbConnectionStringBuilder csb = new DbConnectionStringBuilder();
+            csb.ConnectionString = ConnectionString;
+            csb["Database"] = sDBName;
+            return new DCIDBAccess(csb.ConnectionString);
         }
 
         public static void log(int level, string msg)
