@@ -154,7 +154,6 @@ namespace vs.com.dalbero.quabenex.telrerel.dci.mail
         {
             this.Close();
             this.Dispose();
-            thread.Abort();
         }
     }
 }
